@@ -55,11 +55,12 @@ public class GlobalObject : MonoBehaviour {
     public bool messageSend = false;
     private void Messager()
     {
-        // Pause and quit can both fire, so this flag keeps reminders from being scheduled twice.
+        // Pause and quit can both fire, so this flag keeps reminders from being scheduled twice;
+        // it is set after CancelNotifications, which clears it.
         if (messageSend) return;
-        messageSend = true;
 
         GlobalMessage.Instance.CancelNotifications();
+        messageSend = true;
 
         // 86400 seconds; dayTwo is 172800 and dayWeek, despite its name, is five days, 432000.
         int dayOne = 1 * 3600 * 24;

@@ -13,8 +13,8 @@ public class GlobalWord : MonoBehaviour {
     private string placeHolder = "_producName_";
 
     void Awake () {
-        // Missing key yields 0, so the first GetNexWord after a fresh install shows words[1].
-        index = PlayerPrefs.GetInt("Push index");
+        // A missing key keeps -1, so the first GetNexWord after a fresh install shows words[0].
+        index = PlayerPrefs.GetInt("Push index", index);
         Instance = this;
         productName = OSHookBridge.GetProductName();
 
