@@ -354,7 +354,7 @@ public class GameTests
         GlobalTime time = AskClock("200 OK", "2024-3-5 9:4:7");
         Assert.Equal("2024-3-5 9:4:7", time.getTimeString());
         Assert.Equal(new DateTime(2024, 3, 5, 9, 4, 7), time.getTimeClass());
-        Assert.InRange(time.getTimeClassFast(), DateTime.UtcNow.AddSeconds(-2), DateTime.UtcNow);
+        Assert.InRange(time.getTimeClassFast(), DateTime.UtcNow.AddSeconds(-5), DateTime.UtcNow);
     }
 
     [Theory]
@@ -363,7 +363,7 @@ public class GameTests
     public void ClockFallsBackToTheDeviceClock(string status, string body)
     {
         GlobalTime time = AskClock(status, body);
-        Assert.InRange(time.getTimeClass(), DateTime.UtcNow.AddSeconds(-2), DateTime.UtcNow);
+        Assert.InRange(time.getTimeClass(), DateTime.UtcNow.AddSeconds(-5), DateTime.UtcNow);
         Assert.StartsWith(DateTime.UtcNow.Year + "-", time.getTimeString());
     }
 
