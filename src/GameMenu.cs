@@ -55,6 +55,7 @@ public class GameMenu : MonoBehaviour {
     }
     public void MenuMethod()
     {
+        Time.timeScale = 1;
         Application.LoadLevel(0);
     }
 

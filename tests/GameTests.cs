@@ -233,6 +233,7 @@ public class GameTests
         Program.Run("click PauseMethod");
         Program.Run("key Escape");
         Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
