@@ -62,16 +62,16 @@ public class GlobalObject : MonoBehaviour {
         GlobalMessage.Instance.CancelNotifications();
         messageSend = true;
 
-        // 86400 seconds; dayTwo is 172800 and dayWeek, despite its name, is five days, 432000.
+        // 86400 seconds; dayTwo is 172800 and dayFive is 432000.
         int dayOne = 1 * 3600 * 24;
         int dayTwo = dayOne * 2;
-        int dayWeek = dayOne * 5;
+        int dayFive = dayOne * 5;
 
         // Each GetNexWord call advances the saved rotation index, so the three reminders get
         // consecutive texts.
         GlobalMessage.Instance.PushAfter(dayOne, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
         GlobalMessage.Instance.PushAfter(dayTwo, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
-        GlobalMessage.Instance.PushAfter(dayWeek, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
+        GlobalMessage.Instance.PushAfter(dayFive, GlobalWord.Instance.GetNexTitle(), GlobalWord.Instance.GetNexWord());
     }
     public void Saver()
     {
