@@ -132,8 +132,8 @@ public class GlobalTime : MonoBehaviour {
     {
         bool parsed = true;
         // Splitting on ':', ' ' and '-' turns "2024-03-05 09:04:07" into six numeric parts.
-        char[] words = {':', ' ', '-' };
-        string[] parts = timeS.Split(words);
+        char[] separators = {':', ' ', '-' };
+        string[] parts = timeS.Split(separators);
 
         // Fewer than six parts is a failure; extra parts are ignored. Fields may be partly
         // overwritten even when parsing fails.
